@@ -1,0 +1,9 @@
+namespace Plugin.App.Enums
+{
+    public enum PromocodeStatus
+    {
+        Ok,
+        NotFound,
+        NotAvailable
+    }
+}

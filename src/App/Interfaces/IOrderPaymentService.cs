@@ -1,0 +1,13 @@
+using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Payments;
+
+namespace Plugin.App.Interfaces
+{
+    public interface IOrderPaymentService
+    {
+        decimal GetDiscountCount(IOrder order);
+        IPaymentType GetDiscountPaymentType();
+        IPaymentType GetPointPaymentType();
+        decimal GetPointsCount(IOrder order);
+    }
+}
