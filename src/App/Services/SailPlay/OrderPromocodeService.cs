@@ -78,8 +78,7 @@ namespace Plugin.App.Services.SailPlay
             var response = _promocodeClient.SearchPromocode(promocode, userId: new System.Collections.Generic.KeyValuePair<Clients.SailPlay.Params.UserIdParam, object>(Clients.SailPlay.Params.UserIdParam.Phone, phone));
             if (response != null && response.StatusCode != 0 && response.Data?.Promocodes != null)
             {
-                var tmp = response.Data.Promocodes.FirstOrDefault(x => x.Number.ToUpper().Trim() == promocode.ToUpper().Trim());
-                return tmp;
+                return response.Data.Promocodes.FirstOrDefault(x => x.Number.ToUpper().Trim() == promocode.ToUpper().Trim());
             }
             return null;
         }
