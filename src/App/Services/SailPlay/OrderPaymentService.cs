@@ -46,7 +46,7 @@ namespace Plugin.App.Services.SailPlay
         {
             var paymentType = _operationService
                 .GetPaymentTypes()
-                .FirstOrDefault(i => i.Name.Equals("SailPlay", System.StringComparison.OrdinalIgnoreCase));
+                .FirstOrDefault(i => i.Name.Equals("SailPlay", StringComparison.OrdinalIgnoreCase));
 
             if (paymentType == null)
             {

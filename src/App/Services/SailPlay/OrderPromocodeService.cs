@@ -75,7 +75,7 @@ namespace Plugin.App.Services.SailPlay
 
         public Promocode GetPromocodeInfo(string promocode, string phone = null)
         {
-            var response = _promocodeClient.SearchPromocode(promocode, userId: new System.Collections.Generic.KeyValuePair<Clients.SailPlay.Params.UserIdParam, object>(Clients.SailPlay.Params.UserIdParam.Phone, phone));
+            var response = _promocodeClient.SearchPromocode(promocode, userId: new KeyValuePair<Clients.SailPlay.Params.UserIdParam, object>(Clients.SailPlay.Params.UserIdParam.Phone, phone));
             if (response != null && response.StatusCode != 0 && response.Data?.Promocodes != null)
             {
                 return response.Data.Promocodes.FirstOrDefault(x => x.Number.ToUpper().Trim() == promocode.ToUpper().Trim());
@@ -87,7 +87,7 @@ namespace Plugin.App.Services.SailPlay
         {
             var response = _promocodeClient.SearchPromocode(
                 promocode,
-                userId: new System.Collections.Generic.KeyValuePair<Clients.SailPlay.Params.UserIdParam, object>(
+                userId: new KeyValuePair<Clients.SailPlay.Params.UserIdParam, object>(
                     Clients.SailPlay.Params.UserIdParam.Phone,
                     phone));
 
